@@ -61,8 +61,7 @@ public class Transcript
 
     public static Transcript FromLegacyFile(string file)
     {
-        var text = File.ReadAllText(file);
-        var jObj = JObject.Parse(text);
+        var jObj = JObject.Parse(File.ReadAllText(file));
         var transcript = new Transcript { FilePath = file };
         transcript.Start = jObj["Start"]?.ToObject<DateTimeOffset>() ?? default;
         transcript.Stop = jObj["Stop"]?.ToObject<DateTimeOffset>() ?? default;
